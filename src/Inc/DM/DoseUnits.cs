@@ -1,0 +1,8 @@
+namespace DM
+{
+  public enum DoseUnits
+  {
+    Relative,
+    Gy
+  }
+}

@@ -1,0 +1,8 @@
+namespace DM
+{
+  public interface IIsolineDM
+  {
+    double? Value { get; set; }
+    DoseUnits Units { get; set; }
+  }
+}

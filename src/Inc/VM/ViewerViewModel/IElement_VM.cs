@@ -1,0 +1,7 @@
+namespace VM.ViewerViewModel
+{
+  public interface IElement_VM
+  {
+    string Info { get; }
+  }
+}

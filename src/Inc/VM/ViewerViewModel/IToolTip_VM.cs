@@ -1,0 +1,10 @@
+using System.Windows;
+
+namespace VM.ViewerViewModel
+{
+  public interface IToolTip_VM
+  {
+    Point Position { get; set; }
+    bool IsToolTipVisible { get; set; }
+  }
+}

@@ -1,0 +1,7 @@
+namespace VM.ViewerViewModel
+{
+  public interface ITooltipInfo
+  {
+    string ToolTip { get; }
+  }
+}
