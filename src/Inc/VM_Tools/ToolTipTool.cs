@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Windows;
 using VM.ViewerViewModel;
 
@@ -32,7 +33,7 @@ namespace VM_Tools
 
     public string GetToolTipInfo ()
     {
-      return string.Empty;
+      return string.Join("\n", ToolTipProvider.TooltipInfoList.Select(tool_tip_info => tool_tip_info.ToolTip).Where(tool_tip => tool_tip != null));
     }
 
     public void MouseDown (Point _mouse_position)
