@@ -152,9 +152,9 @@ namespace VM_Tools
       }
     }
 
-    private Tuple<int, ITool> TemporarilySwithedOffTool { get; set; }
+    private Tuple<int, ITool> TemporarilySwitchedOffTool { get; set; }
 
-    private bool IsTemporarilySwithedOffTool { get; set; }
+    private bool IsTemporarilySwitchedOffTool { get; set; }
 
     private IList<Tuple<int, ITool>> PermanentTools
     {
@@ -225,15 +225,15 @@ namespace VM_Tools
 
     private void SetTemporarilySwitchedOffTool ()
     {
-      if (IsTemporarilySwithedOffTool)
+      if (IsTemporarilySwitchedOffTool)
       {
-        if (TemporarilySwithedOffTool != null)
+        if (TemporarilySwitchedOffTool != null)
         {
-          SetTool(TemporarilySwithedOffTool.Item2, TemporarilySwithedOffTool.Item1);
+          SetTool(TemporarilySwitchedOffTool.Item2, TemporarilySwitchedOffTool.Item1);
         }
 
-        TemporarilySwithedOffTool = null;
-        IsTemporarilySwithedOffTool = false;
+        TemporarilySwitchedOffTool = null;
+        IsTemporarilySwitchedOffTool = false;
       }
       else
       {
@@ -244,8 +244,8 @@ namespace VM_Tools
           RemoveTool(active_tools_tuple.Item2);
         }
 
-        TemporarilySwithedOffTool = active_tools_tuple;
-        IsTemporarilySwithedOffTool = true;
+        TemporarilySwitchedOffTool = active_tools_tuple;
+        IsTemporarilySwitchedOffTool = true;
       }
     }
 
@@ -258,14 +258,14 @@ namespace VM_Tools
     {
       if(Keyboard.Modifiers != ModifierKeys.None)
       {
-        if(!IsTemporarilySwithedOffTool)
+        if(!IsTemporarilySwitchedOffTool)
         {
           SetTemporarilySwitchedOffTool();
         }
       }
       else
       {
-        if(IsTemporarilySwithedOffTool)
+        if(IsTemporarilySwitchedOffTool)
         {
           SetTemporarilySwitchedOffTool();
         }
