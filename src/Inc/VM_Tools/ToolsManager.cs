@@ -50,7 +50,7 @@ namespace VM_Tools
 
       element.CaptureMouse();
 
-      Point mouse_position = _e.MouseDevice.GetPosition(_sender as IInputElement);
+      Point mouse_position = _e.MouseDevice.GetPosition(element);
 
       foreach (ITool tool in GetSortedTools())
       {
@@ -61,12 +61,12 @@ namespace VM_Tools
     {
       KeyboardModifierAction();
 
-      if (!(_sender is IInputElement))
+      if (!(_sender is IInputElement element))
       {
         return;
       }
 
-      Point mouse_position = _e.MouseDevice.GetPosition(_sender as IInputElement);
+      Point mouse_position = _e.MouseDevice.GetPosition(element);
 
       foreach (ITool tool in GetSortedTools())
       {
@@ -92,7 +92,7 @@ namespace VM_Tools
         element.ReleaseMouseCapture();
       }
 
-      Point mouse_position = _e.MouseDevice.GetPosition(_sender as IInputElement);
+      Point mouse_position = _e.MouseDevice.GetPosition(element);
 
       foreach (ITool tool in GetSortedTools())
       {
